@@ -1,0 +1,13 @@
+/// <summary>
+/// Purchased is 0, so a default state reads as Purchased.
+/// </summary>
+public enum InAppPurchaseState
+{
+	Purchased,
+
+	Failed,
+
+	Deferred,
+
+	Restored
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// TOP is 0 and the default placement.
+/// </summary>
+public enum iAdGravity
+{
+	TOP,
+
+	BOTTOM
+}
