@@ -362,6 +362,7 @@ public class HelpOverlaysController : MonoBehaviour
 		
 		// Save the setting, we've seen the panel
 		SharedAppData.Instance.SettingsManager.SetAlreadySeenHelp(true);
+		GameplayController.BannerAdController.StartBannerAd();
 		
 		// GC to manage memory
 		System.GC.Collect();

@@ -33,6 +33,7 @@ public class UnibillManager
         Unibiller.onPurchaseComplete += HandleonPurchaseComplete;
         Unibiller.onPurchaseFailed += HandleonPurchaseFailed;
         Unibiller.onPurchaseRefunded += HandleonPurchaseRefunded;
+        Unibiller.onPurchaseDeferred += HandleonPurchaseDeferred;
         Unibiller.onTransactionsRestored += HandleonTransactionsRestored;
 
         // Handlers are attached before initialising so the ready callback is not missed.
@@ -62,9 +63,6 @@ public class UnibillManager
     }
 
 
-    /// <summary>
-    /// Not subscribed in Intialize, so it never runs as shown.
-    /// </summary>
     private void HandleonPurchaseDeferred(PurchasableItem obj)
     {
         ShowQuickMessage(string.Format("Purchase of {0} is waiting for approval!", obj.localizedTitle));
