@@ -73,8 +73,7 @@ public class SharedAppData {
 	public bool DoBackButtonAfterThrottling() {
 		float now = Time.time;
 
-		// A clock that went backwards (a fresh engine) never blocks.
-		if (now >= _lastBackButtonTime && now - _lastBackButtonTime < Constants.BACK_BUTTON_THROTTLING) {
+		if (now - _lastBackButtonTime < Constants.BACK_BUTTON_THROTTLING) {
 			Debug.Log("SharedAppData.DoBackButtonAfterThrottling() - throttled");
 			return false;
 		}
