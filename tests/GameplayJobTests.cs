@@ -168,17 +168,6 @@ public class GameplayJobTests : PlayTest
 		OpenPuzzle(1, 0, 0);
 		Assert.True(Hit("Ads.Banner.AdMob.AdRequested"));
 
-		TextWriter console = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Do("tap GameplayBackButton");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("AmazonAds.removeAds()", log.ToString());
+		Assert.Contains("AmazonAds.removeAds()", Logged("tap GameplayBackButton"));
 	}
 }

@@ -133,20 +133,10 @@ public class MenuJobTests : PlayTest
 	public void About_ShowsVersionAndOpensLinks()
 	{
 		Assert.Contains("VersionText: v1.00r", Do("tap HomeInfoButton"));
-		var output = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(output);
-		try
-		{
-			Do("tap StudioLinkButton", "tap WSLBAdButton", "tap MatchingoAdButton");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		string output = Logged("tap StudioLinkButton", "tap WSLBAdButton", "tap MatchingoAdButton");
 		foreach (var url in new[] { "studio-home", "puzzle-minis", "pair-game" })
 		{
-			Assert.Contains("Application.OpenURL(http://www." + url + ".example/?ref=Scramble)", output.ToString());
+			Assert.Contains("Application.OpenURL(http://www." + url + ".example/?ref=Scramble)", output);
 		}
 	}
 

@@ -36,6 +36,23 @@ public abstract class PlayTest : IDisposable
 		return Screen;
 	}
 
+	/// <summary>Plays the commands and returns what the game logged meanwhile.</summary>
+	protected string Logged(params string[] commands)
+	{
+		TextWriter console = Console.Out;
+		var log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Do(commands);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	/// <summary>Home -> shelf -> book -> page -> puzzle, by item index.</summary>
 	protected string OpenPuzzle(int book, int page, int puzzle)
 	{

@@ -168,18 +168,8 @@ public class RuleTests : PlayTest
 	public void MasterWord_SolvedLetterSkipsSpaces()
 	{
 		var row = OpenRow(1, 3);
-		var log = new StringWriter();
-		var console = Console.Out;
-		Console.SetOut(log);
-		try
-		{
-			Do("drag 3 2 0", "drag 3 3 1", "drag 3 3 2");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		string log = Logged("drag 3 2 0", "drag 3 3 1", "drag 3 3 2");
 		Assert.Equal("WHEN", Spelled(row));
-		Assert.Contains("told to roll in letter H at position 4", log.ToString());
+		Assert.Contains("told to roll in letter H at position 4", log);
 	}
 }
