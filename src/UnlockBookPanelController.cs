@@ -28,6 +28,16 @@ public class UnlockBookPanelController : MonoBehaviour
 		{
 			RootPanel.SetActive(false);
 		}
+		NotificationCenter.DefaultCenter.AddObserver(this, "OnBooksUnlockedChanged");
+	}
+
+	public void OnBooksUnlockedChanged()
+	{
+		if (IsHandlingBackButton && LicensingManager.HasPurchasedUnlockAllBooks)
+		{
+			HidePanel();
+			BookUnlockedNotificationController.ShowAllUnlocked();
+		}
 	}
 
 	void Update()

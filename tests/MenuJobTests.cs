@@ -97,6 +97,13 @@ public class MenuJobTests : PlayTest
 		Assert.Contains("[FreeBookForSharingButton] Share for a free book (disabled)", Do("tap BookItem2"));
 		Assert.DoesNotContain("UnlockBookTitle", Do("tap UnlockCloseButton"));
 		Assert.Contains("[BookItem2] Locked", Screen);
+
+		Do("tap BookItem2");
+		Unibiller.SetPurchaseCountForTests("com.daltelor.wjlb.unlockallbooks", 1);
+		App.LicensingManager.RestorePurchases();
+		Assert.DoesNotContain("UnlockBookTitle", Do("show"));
+		Assert.Contains("You unlocked all the books!", Screen);
+		Assert.DoesNotContain("GotItButton", Do("tap GotItButton"));
 	}
 
 	[Fact]
