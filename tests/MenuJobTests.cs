@@ -23,7 +23,7 @@ public class MenuJobTests : PlayTest
 		GameScenes.Register();
 		Host.LoadScene("LoadingScene");
 		Host.RunSeconds(0.5f);
-		Assert.Contains("Word Scramble Little Books", Host.Describe());
+		Assert.Contains("Word Scramble", Host.Describe());
 		Assert.Null(Host.FindVisible("HomePlayButton"));
 		Host.RunSeconds(2.5f);
 		Assert.True(App.HasLoaded);
@@ -140,7 +140,7 @@ public class MenuJobTests : PlayTest
 	public void About_ShowsVersionAndOpensLinks()
 	{
 		Assert.Contains("VersionText: v1.00r", Do("tap HomeInfoButton"));
-		string output = Logged("tap StudioLinkButton", "tap WSLBAdButton", "tap MatchingoAdButton");
+		string output = Logged("tap StudioLinkButton", "tap WordSearchAdButton", "tap MatchingAdButton");
 		foreach (var url in new[] { "studio-home", "puzzle-minis", "pair-game" })
 		{
 			Assert.Contains("Application.OpenURL(http://www." + url + ".example/?ref=Scramble)", output);

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
 
-public enum PurchaseType { Consumable, NonConsumable, Subscription }
+public enum PurchaseType { Consumable }
 
 public class PurchasableItem {
 	public string Id;

@@ -47,7 +47,7 @@ public static partial class GameScenes
 		var loading = Add<LoadingScreenController>(null, "LoadingScreen", W, H);
 		loading.InterstitialAdController = interstitials;
 		Fill(loading);
-		loading.SplashText.text = "Word Scramble Little Books";
+		loading.SplashText.text = "Word Scramble";
 	}
 	#endregion
 

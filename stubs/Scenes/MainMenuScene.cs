@@ -19,7 +19,7 @@ public static partial class GameScenes
 		menu.HomePanel = menu.HomePanelRect.gameObject;
 		var home = menu.HomePanelRect;
 		menu.AmbientScrollImage = Add<Image>(home, "AmbientScrollImage", 2 * W, H);
-		Label(home, "HomeTitle", "Word Scramble Little Books", 0, 300);
+		Label(home, "HomeTitle", "Word Scramble", 0, 300);
 		Btn(home, "HomePlayButton", "Play", nav.GotoBookScreenFromHome, 0, 50);
 		Btn(home, "HomeSettingsButton", "Settings", nav.GotoSettingsFromHome, 0, -50);
 		Btn(home, "HomeInfoButton", "About", nav.GotoInfoFromHome, 0, -150);
@@ -51,8 +51,8 @@ public static partial class GameScenes
 		Btn(infoRect, "InfoBackButton", "Back", nav.GotoHomeFromInfo, -220, 500);
 		about.VersionText = Label(infoRect, "VersionText", "", 0, 300);
 		Btn(infoRect, "StudioLinkButton", "Our studio", about.SPCLogoButtonCLicked, 0, 100);
-		Btn(infoRect, "WSLBAdButton", "Word Search Little Books", about.WSLBAdButtonClicked, 0, 0);
-		Btn(infoRect, "MatchingoAdButton", "Matchingo", about.MatchingoAdButtonClicked, 0, -100);
+		Btn(infoRect, "WordSearchAdButton", "Word search game", about.WSLBAdButtonClicked, 0, 0);
+		Btn(infoRect, "MatchingAdButton", "Matching game", about.MatchingoAdButtonClicked, 0, -100);
 		#endregion
 
 		#region Books

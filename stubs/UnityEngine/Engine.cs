@@ -7,11 +7,10 @@ namespace UnityEngine {
 		public static float time { get { return Host.frame / 60f; } }
 		public static float deltaTime { get { return 1f / 60; } }
 		public static float smoothDeltaTime { get { return 1f / 60; } }
-		public static int frameCount { get { return Host.frame; } }
 		public static float realtimeSinceStartup { get { return (float)Host.clock.Elapsed.TotalSeconds; } }
 	}
 
-	public enum KeyCode { None, Escape, Return, Space, Backspace }
+	public enum KeyCode { Escape }
 
 	public static class Input {
 		public static bool GetKeyDown(KeyCode key) { return Host.keysDown.Contains(key); }
@@ -21,7 +20,6 @@ namespace UnityEngine {
 		static string dataPath;
 
 		public static bool isEditor { get { return false; } }
-		public static string loadedLevelName { get; internal set; }
 
 		public static string persistentDataPath {
 			get {
@@ -62,7 +60,6 @@ namespace UnityEngine {
 
 	public static class Screen {
 		public static int width { get { return 640; } }
-		public static int height { get { return 1136; } }
 	}
 
 	public class TextAsset : Object {
@@ -75,6 +72,5 @@ namespace UnityEngine {
 	public class ScriptableObject : Object { }
 	public class Camera : Behaviour { }
 
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum TextAnchor { UpperCenter }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine {
 		internal Transform tr;
 		internal bool activeSelfField = true, asset, dontDestroy;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { Attach(new Transform()); }
 
 		internal GameObject(string name, bool bare) {

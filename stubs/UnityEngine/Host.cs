@@ -21,7 +21,6 @@ namespace UnityEngine {
 
 		public static event Action Resetting;
 		public static bool QuitRequested { get; internal set; }
-		public static string LoadedScene { get; private set; }
 
 		public static void Reset(string persistentDataPath) {
 			foreach (var go in objects) {
@@ -38,7 +37,6 @@ namespace UnityEngine {
 			frame = building = 0;
 			pendingLevel = null;
 			QuitRequested = false;
-			LoadedScene = Application.loadedLevelName = null;
 			clock.Restart();
 			Application.persistentDataPath = persistentDataPath;
 			Resetting?.Invoke();
@@ -55,7 +53,6 @@ namespace UnityEngine {
 				if (!go.destroyed && go.tr.p is null && !go.dontDestroy) DestroyNow(go);
 			}
 			Purge();
-			LoadedScene = Application.loadedLevelName = name;
 			building++;
 			try {
 				build();

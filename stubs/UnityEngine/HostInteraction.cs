@@ -49,16 +49,12 @@ namespace UnityEngine {
 			}
 			var p = scroll.content.localPosition;
 			scroll.content.localPosition = new Vector3(-x, p.y, p.z);
-			scroll.onValueChanged.Invoke(new Vector2(scroll.horizontalNormalizedPosition, scroll.verticalNormalizedPosition));
+			scroll.onValueChanged.Invoke(new Vector2(0, scroll.verticalNormalizedPosition));
 			return true;
 		}
 
 		public static GameObject FindVisible(string name) {
 			return LiveObjects().FirstOrDefault(g => g.name == name && ShownOnScreen(g));
-		}
-
-		public static bool IsVisible(GameObject go) {
-			return go && LiveObjects().Contains(go) && ShownOnScreen(go);
 		}
 
 		public static string Describe() {

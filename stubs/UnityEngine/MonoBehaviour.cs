@@ -66,10 +66,6 @@ namespace UnityEngine {
 			foreach (var c in Host.coroutines) if (ReferenceEquals(c.owner, this) && c.name == methodName) c.done = true;
 		}
 
-		public void StopCoroutine(Coroutine routine) {
-			if (routine != null) routine.done = true;
-		}
-
 		public void StopAllCoroutines() {
 			foreach (var c in Host.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true;
 		}

@@ -108,14 +108,10 @@ namespace UnityEngine {
 		public Transform transform { get { return go.tr; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value); }
 
 		public void SendMessage(string methodName, object value) {
 			foreach (var c in go.components.ToArray()) {
@@ -140,7 +136,6 @@ namespace UnityEngine {
 				EnabledChanged();
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && go.activeInHierarchy; } }
 		internal virtual void EnabledChanged() { }
 	}
 }

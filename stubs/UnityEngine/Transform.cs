@@ -61,7 +61,6 @@ namespace UnityEngine {
 			p.children.Add(this);
 		}
 
-		public int GetSiblingIndex() { return p is null ? 0 : p.children.IndexOf(this); }
 	}
 
 	public class RectTransform : Transform {
