@@ -109,7 +109,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
-		public const float Deg2Rad = (float)(Math.PI / 180), Rad2Deg = (float)(180 / Math.PI);
+		public const float Deg2Rad = (float)(Math.PI / 180);
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int RoundToInt(float f) { return (int)Math.Round(f); }
