@@ -142,8 +142,9 @@ public class BookListPopulator : MonoBehaviour {
 			
 			if(BookFrontLookup != null) {					
 				// The cover is found by the image path's position in BookSpriteNames, and
-				// BookSprites is read at that same index.
-				var newImage = BookFrontLookup.BookSprites[Array.IndexOf(BookFrontLookup.BookSpriteNames, __popBookImagePath)];
+				// BookSprites is read at that same index; a name not found gives no cover sprite.
+				int spriteIndex = Array.IndexOf(BookFrontLookup.BookSpriteNames, __popBookImagePath);
+				var newImage = spriteIndex >= 0 ? BookFrontLookup.BookSprites[spriteIndex] : null;
 				
 				bookScript.SetupBook(book, NavController, newImage, _newButtonAreaSize);
 			} else {
@@ -173,6 +174,11 @@ public class BookListPopulator : MonoBehaviour {
 				// constraintCount 2 give 10 + 3 * 220, plus the extra spacing below, for 690.
 				__popNewPanelWidth += ( GridLayout.cellSize.x + GridLayout.spacing.x);
 			}
+		}
+		
+		// a last, partly filled line of books needs its width too
+		if (__popIndex % GridLayout.constraintCount != 0) {
+			__popNewPanelWidth += ( GridLayout.cellSize.x + GridLayout.spacing.x);
 		}
 		
 		//one frame wait

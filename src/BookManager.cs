@@ -142,6 +142,8 @@ public class BookManager {
 		TextAsset pageDetailsTextArea = (TextAsset)Resources.Load(__fullPath, typeof(TextAsset));
 		if (pageDetailsTextArea == null) {
 			UnityEngine.Debug.LogError("Unable to load puzzle definition! " + __fullPath);
+			page.Puzzles = new List<ScramblePuzzleDefinition>();
+			return page;
 		}
 		StringReader reader = new StringReader(pageDetailsTextArea.text);
 		string page_json = reader.ReadToEnd();
@@ -155,10 +157,10 @@ public class BookManager {
 	// loads the details for the puzzle with the given id into the shared app data
 	public void LoadPuzzleDetails(ScramblePageDefinition page, string puzzleID) {
 
-		// Where is deferred, so Count and First each rerun the filter; with no match, First
-		// throws.
+		// Where is deferred, so Any, Count and FirstOrDefault each rerun the filter; with no match,
+		// no puzzle is selected.
 		var thisPuzzle = page.Puzzles.Where(p => p.ScramblePuzzleID == puzzleID);
-		if (thisPuzzle == null) {
+		if (!thisPuzzle.Any()) {
 			UnityEngine.Debug.LogError("Unable to find matching puzzle id! " + puzzleID);
 		}
 
@@ -167,7 +169,7 @@ public class BookManager {
 		}
 
 		// With duplicate ids, the first puzzle in page order wins.
-		SharedAppData.Instance.SelectedPuzzle = thisPuzzle.First();
+		SharedAppData.Instance.SelectedPuzzle = thisPuzzle.FirstOrDefault();
 	}
 
 	public bool IsBookLocked(ScrambleBookDefinition book) {

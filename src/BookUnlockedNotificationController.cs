@@ -105,7 +105,8 @@ public class BookUnlockedNotificationController : MonoBehaviour {
 		
 		__popBookImagePath = BookPathHelper.GetBookImagePathWithoutFolder(Book);
 		
-		var temp = BookFrontLookup.BookSprites[Array.IndexOf(BookFrontLookup.BookSpriteNames, __popBookImagePath)];
+		int spriteIndex = Array.IndexOf(BookFrontLookup.BookSpriteNames, __popBookImagePath);
+		var temp = spriteIndex >= 0 ? BookFrontLookup.BookSprites[spriteIndex] : null;
 	
 		BookImage.sprite = temp;
 	}

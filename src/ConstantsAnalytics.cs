@@ -70,7 +70,7 @@ public static class ConstantsAnalytics
 
 	public const string ADS_Interstitial_CB_NotShownThrottled = "Ads.Interstitial.Chartboost.NotShownAsThrottled";
 
-	public const string ADS_Interstitial_CB_ShowingInterstitial = "Ads.Interstitail.Chartboost.ShowingInterstitail";
+	public const string ADS_Interstitial_CB_ShowingInterstitial = "Ads.Interstitial.Chartboost.ShowingInterstitial";
 
 	/// <summary>
 	/// The KIIP_ and UNITYADS_ names have no category constant of their own. Their values sit under

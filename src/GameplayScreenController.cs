@@ -249,8 +249,9 @@ public class GameplayScreenController : MonoBehaviour {
 			string spritePath = BookPathHelper.GetBookImagePathWithoutFolder(SelectedBook);
             if (BookFrontLookup != null) {
                 // The sprite is found by matching the name in a parallel array; a name that is not
-                // in the list gives index -1, which throws here.
-                Sprite sprite = BookFrontLookup.BookSprites[Array.IndexOf(BookFrontLookup.BookSpriteNames, spritePath)];
+                // in the list gives no sprite.
+                int spriteIndex = Array.IndexOf(BookFrontLookup.BookSpriteNames, spritePath);
+                Sprite sprite = spriteIndex >= 0 ? BookFrontLookup.BookSprites[spriteIndex] : null;
                 BookCompletedBookImage.sprite = sprite;
             }            
 		}

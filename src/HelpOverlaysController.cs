@@ -212,7 +212,7 @@ public class HelpOverlaysController : MonoBehaviour
 			Settings.IncrementHintCounter(1, false);
 		}
 
-		while (!GameplayController.HasAHintBeenUsed && !Skipped)
+		while (_helpPanel2ToSolve != null && !GameplayController.HasAHintBeenUsed && !Skipped)
 		{
 			yield return null;
 		}
@@ -409,8 +409,8 @@ public class HelpOverlaysController : MonoBehaviour
 		// Find the first unanswered word and set the spotlight panel to there
 		_helpPanel2ToSolve = GameplayController.GetFirstUnansweredScramble();
 
-		// With no unanswered scramble every accept flag is set, so the remaining waits pass
-		// without input.
+		// With no unanswered scramble every accept flag is set and the null target ends the hint
+		// wait, so the remaining waits pass without input.
 		if (_helpPanel2ToSolve == null)
 		{
 			Debug.LogError("HelpOverlaysController.PositionHelpPanel2() - couldn't find an unanswered scramble!");

@@ -203,10 +203,12 @@ public class LetterDragHandler : MonoBehaviour, IBeginDragHandler, IEndDragHandl
 
 	public void OnEndDrag(PointerEventData eventData) {
 
+		bool wasDragging = _isDragging;
 		_isDragging = false;
 
-		// Once solved, ending a drag neither counts a move nor re-evaluates the word.
-		if (!_scrambleController.ScrambleSolved) {
+		// Once solved, or when the drag never began (a tile locked by a hint), ending a drag
+		// neither counts a move nor re-evaluates the word.
+		if (wasDragging && !_scrambleController.ScrambleSolved) {
 
 			// we only update the actual things when the thing is not solved
 			// this way we can debug when all letters are in right position

@@ -282,7 +282,14 @@ public class NavigationController : MonoBehaviour
         Settings.GiveUserBookForBeatingBook(book);
 
         //BoookUnlockedPanel controller will do all the AddBookCode work
+        UserAcceptedUnlockedBookReward = false;
         BookUnlockedPanel.ShowUnlockedNewBook(book);
+
+        // Wait until the user dismisses the new book (Got it, or Back) before any ad is considered.
+        while (!UserAcceptedUnlockedBookReward && BookUnlockedPanel.IsHandlingBackButton)
+        {
+            yield return null;
+        }
     }
 
     //This method is called as a listener from the BookUnlockedPanel controller GotIt button

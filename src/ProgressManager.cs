@@ -256,13 +256,13 @@ public class ProgressManager
 
 	public void SetPuzzleWordsCompleted(ScrambleBookDefinition book, ScramblePageDefinition page, ScramblePuzzleDefinition puzzle, List<string> completedWords, bool saveNow)
 	{
-        // Progress is written before the word list, so the list saved below survives even when the
-        // puzzle reaches 100 and its key is deleted above.
-        this.SetPuzzleProgressCompleted(book, page, puzzle, completedWords, false);
-
         __joinedWords = StringArrayHelpers.TurnStringArrayToCommaSeperatedString(completedWords);
 
         PlayerPrefs.SetString(GetPuzzleWordsCompletedString(book.UniqueBookID, page.UniquePageID, puzzle.ScramblePuzzleID), __joinedWords);
+
+        // Progress is written after the word list, so a puzzle reaching 100 deletes the list and
+        // starts fresh next time.
+        this.SetPuzzleProgressCompleted(book, page, puzzle, completedWords, false);
 
         if (saveNow)
             PlayerPrefs.Flush();

@@ -58,6 +58,7 @@ public class GameplayJobTests : PlayTest
 		Do("tap HintButton0");
 		Assert.Contains("HintsText: Hints: 14", Screen);
 		Assert.True(Visible<LetterScrambleController>("WordAreaItem0").HintModeEnabled);
+		Assert.Contains("MovesText: Moves: 0", Do("drag 0 1 0")); // the hinted E is locked: no move
 		Do("drag 0 2 0"); // the hinted E stays in slot 1, so N goes to the end
 		Assert.Contains(Row(0, "PEN") + "\nRowSolved: Solved", Screen);
 
@@ -137,8 +138,10 @@ public class GameplayJobTests : PlayTest
 
 		Assert.Contains("[GotItButton]", Screen);
 		Assert.Contains("travel", Settings.BookIDsUnlocked);
+		Assert.False(Hit("book_complete_moment_id")); // the reward moment waits for the new book to be seen
+		Do("tap GotItButton");
 		Assert.True(Hit("Ads.Kiip.ShowRewardInterstitial.Success, book_complete_moment_id"));
-		Do("tap GotItButton", "tap PuzzlesBackButton", "tap PagesBackButton");
+		Do("tap PuzzlesBackButton", "tap PagesBackButton");
 		Assert.Contains("[BookItem2] Play", Screen);
 	}
 

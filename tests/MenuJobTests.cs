@@ -63,10 +63,18 @@ public class MenuJobTests : PlayTest
 		Assert.Contains("[BookItem2] Locked", Screen);
 		Assert.Contains("[BookItem1] Play", Screen);
 		Assert.Equal(0.5f, Fill<BookButtonScript>("BookItem0"));
+		Assert.Equal(10 + 2 * (200 + 20) + 20, Visible<RectTransform>("BooksPanel").rect.width); // BookItem2's column counts
 		Do("scroll 600");
 		Assert.Null(Host.FindVisible("BookItem0"));
 		Assert.DoesNotContain("BookItem1", Screen);
 		Assert.Contains("[BookItem2]", Screen);
+
+		// a book whose cover is missing shows without one, on the shelf and once unlocked
+		GameObject.Find("_PersistingContainer").GetComponent<BookFrontsLookupScript>().BookSpriteNames[2] = "bookfront_missing";
+		Host.LoadScene("MainMenuScene");
+		Do("wait 3", "tap HomePlayButton");
+		Assert.Null(Visible<BookButtonScript>("BookItem2").BookImage.sprite);
+		Assert.Contains("You unlocked a new book!", Do("tap BookItem2", "tap FreeBookForSharingButton"));
 	}
 
 	[Fact]
@@ -117,6 +125,10 @@ public class MenuJobTests : PlayTest
 		Assert.Contains("[PuzzleItem0] Word #1 Play", Screen);
 		Assert.Contains("[PuzzleItem1] Word #2 Completed", Screen);
 		Assert.Equal(0.4f, Fill<PuzzleButtonScript>("PuzzleItem0"), 3);
+
+		book.BookPages[1].FileName = "missing.txt"; // a page whose data is missing lists no puzzles
+		Assert.Contains("PageTitle: CATS", Do("tap PuzzlesBackButton", "tap PageItem1"));
+		Assert.DoesNotContain("[PuzzleItem", Screen);
 	}
 
 	[Fact]

@@ -49,8 +49,10 @@ namespace Newtonsoft.Json.Utilities
 			{
 				if (_store == null)
 				{
-					_store = new Dictionary<TKey, TValue>();
-					_store[key] = value;
+					//fill before publishing so readers never see a dictionary being changed
+					Dictionary<TKey, TValue> store = new Dictionary<TKey, TValue>();
+					store[key] = value;
+					_store = store;
 				}
 				else
 				{
